@@ -1,0 +1,42 @@
+using UnityEngine;
+
+public class CannonLoaderScript : MonoBehaviour
+{
+    public static CannonLoaderScript cannonloaderscript;
+    [SerializeField] public GameObject MarblePrefab;
+    
+    public bool CannonLoaded;
+    public float CannonVelocityInfluence;
+    // Start is called before the first frame update
+    void Start()
+    {
+        cannonloaderscript = this;
+        CannonLoaded = false;
+        CannonVelocityInfluence = 0;
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        if (CannonLoaded == false && CannonScript.cannonscript.CannonCooldown.ElapsedMilliseconds >= 250)
+        {
+            Instantiate(MarblePrefab, new Vector2(0, 0), Quaternion.identity);
+            CannonLoaded = true;
+        }
+
+        if (CannonScript.cannonscript.CannonDirection == "left")
+        {
+            CannonVelocityInfluence = -(CannonScript.cannonscript.CannonXccel * 1.5f);
+        }
+
+        else if (CannonScript.cannonscript.CannonDirection == "right")
+        {
+            CannonVelocityInfluence = CannonScript.cannonscript.CannonXccel * 1.5f;
+        }
+
+        else
+        {
+            CannonVelocityInfluence = 0;
+        }
+    }
+}
