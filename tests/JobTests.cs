@@ -27,4 +27,34 @@ public class JobTests
         Assert.Equal(3f, marble.transform.position.y);
         Assert.True(PlayerController.playercontroller.TimeAlive > 0);
     }
+
+    [Fact]
+    public void MusicFollowsPoints()
+    {
+        Load();
+        AudioSource easy = GameObject.Find("EasySong").GetComponent<AudioSource>();
+        AudioSource medium = GameObject.Find("MediumSong").GetComponent<AudioSource>();
+        AudioSource hard = GameObject.Find("HardSong").GetComponent<AudioSource>();
+        MusicManagerScript music = GameObject.Find("MusicManager").GetComponent<MusicManagerScript>();
+        Run(2.5f);
+        Assert.True(easy.isPlaying);
+        Assert.Equal(0.5f, easy.volume);
+
+        Main.main.Points = 100;
+        Run(2.5f);
+        Assert.True(medium.isPlaying);
+        Assert.InRange(medium.volume, 0.49f, 0.52f);
+        Assert.Equal(0f, easy.volume, 0.001f);
+        Assert.False(music.MediumTriggered);
+
+        Main.main.Points = 500;
+        Run(2.5f);
+        Assert.True(hard.isPlaying);
+        Assert.InRange(hard.volume, 0.49f, 0.52f);
+        Assert.Equal(0f, medium.volume, 0.001f);
+
+        PlayerController.playercontroller.PlayerHealth = 0;
+        Engine.Frame(Dt);
+        Assert.False(easy.isPlaying || medium.isPlaying || hard.isPlaying);
+    }
 }

@@ -71,6 +71,15 @@ public class MusicManagerScript : MonoBehaviour
 
         if (MediumTriggered == true)
         {
+            EasySong.GetComponent<AudioSource>().volume -= VolumeChangeRate * Time.deltaTime;
+
+            if (MediumSong.GetComponent<AudioSource>().isPlaying == false)
+            {
+                MediumSong.GetComponent<AudioSource>().Play();
+            }
+
+            MediumSong.GetComponent<AudioSource>().volume += VolumeChangeRate * Time.deltaTime;
+
             if (EasySong.GetComponent<AudioSource>().volume == 0)
             {
                 MediumTriggered = false;
@@ -93,6 +102,15 @@ public class MusicManagerScript : MonoBehaviour
 
         if (HardTriggered == true)
         {
+            MediumSong.GetComponent<AudioSource>().volume -= VolumeChangeRate * Time.deltaTime;
+
+            if (HardSong.GetComponent<AudioSource>().isPlaying == false)
+            {
+                HardSong.GetComponent<AudioSource>().Play();
+            }
+
+            HardSong.GetComponent<AudioSource>().volume += VolumeChangeRate * Time.deltaTime;
+
             if (MediumSong.GetComponent<AudioSource>().volume == 0)
             {
                 HardTriggered = false;
