@@ -29,6 +29,177 @@ public class JobTests
     }
 
     [Fact]
+    public void PinRowsSlideAndRefill()
+    {
+        Load();
+        GameObject top = Pins().First(p => p.transform.position.y == 2 && p.transform.position.x < 0);
+        GameObject middle = Pins().First(p => p.transform.position.y == 1 && p.transform.position.x < 0);
+        GameObject leaving = Pins().First(p => p.transform.position.y == 0 && p.transform.position.x > 10);
+        float topX = top.transform.position.x, middleX = middle.transform.position.x;
+        GameObject light = GameObject.Find("PinLight");
+        light.transform.parent.tag = "RedPin";
+
+        int frames = 0;
+        do
+        {
+            Engine.Frame(Dt);
+            frames++;
+        }
+        while (!Pins().Any(p => p.transform.position.x == -11 && p.transform.position.y == 2));
+
+        // 10 / PinSpeed s between pins, at PinSpeed / 10 a second: one unit apart.
+        Assert.InRange(frames * Dt, 1.24f, 1.28f);
+        Assert.Equal(topX + 1, top.transform.position.x, 1);
+        Assert.Equal(middleX - 1, middle.transform.position.x, 1);
+        Assert.Contains(Pins(), p => p.transform.position.x == 11.5f && p.transform.position.y == 1);
+        Assert.False(InScene(leaving));
+        Assert.Equal(Color.red, light.GetComponent<Light>().color);
+    }
+
+    [Fact]
+    public void CannonFollowsPlayer()
+    {
+        Load(1440);
+        Run(1);
+        float firstSecond = CannonScript.cannonscript.CannonX;
+        Run(1);
+        float secondSecond = CannonScript.cannonscript.CannonX - firstSecond;
+        Assert.True(firstSecond > 0 && secondSecond > firstSecond);
+        Run(3);
+        Assert.Equal(5f, CannonScript.cannonscript.CannonX, 0.3f);
+    }
+
+    [Fact]
+    public void MarbleRidesWithCannonThenFalls()
+    {
+        Load(1440);
+        Thread.Sleep(300);
+        Run(0.5f);
+        GameObject marble = GameObject.Find("Marble(Clone)");
+        Assert.Equal(CannonScript.cannonscript.CannonX, marble.transform.position.x);
+        Assert.Equal(3f, marble.transform.position.y);
+        Assert.Equal(RigidbodyType2D.Static, marble.GetComponent<Rigidbody2D>().bodyType);
+
+        CannonScript.cannonscript.FireRate = 0;
+        Engine.Frame(Dt);
+        Vector2 velocity = marble.GetComponent<Rigidbody2D>().velocity;
+        Assert.Equal(CannonLoaderScript.cannonloaderscript.CannonVelocityInfluence, velocity.x);
+        Assert.Equal(-4 - 9.81f * Dt, velocity.y, 0.001f);
+        Assert.False(CannonLoaderScript.cannonloaderscript.CannonLoaded);
+
+        CannonScript.cannonscript.FireRate = 3000;
+        float lastY = 3;
+        while (InScene(marble))
+        {
+            lastY = marble.transform.position.y;
+            Engine.Frame(Dt);
+        }
+        // The ground, not the edge of the field (y < -7.72), took it.
+        Assert.InRange(lastY, -5.2f, -4.5f);
+    }
+
+    [Fact]
+    public void MarbleTakesColourOfPin()
+    {
+        Load();
+        GameObject pin = Pin("RedPin");
+        GameObject marble = Marble("DefaultMarble", pin.transform.position);
+        Engine.Frame(Dt);
+        Assert.Equal("RedMarble", marble.tag);
+        Engine.Frame(Dt);
+        Assert.True(marble.GetComponent<Animator>().GetBool("isRedMarble"));
+    }
+
+    [Fact]
+    public void PlayerCatchesMarble()
+    {
+        Load();
+        GameObject player = GameObject.Find("Player");
+        GameObject marble = Marble("DefaultMarble", player.transform.position);
+        Engine.Frame(Dt);
+        Assert.Equal(5, Main.main.Points);
+        Assert.Equal(1, Main.main.DefaultMarblesCollected);
+        Assert.False(InScene(marble));
+        AudioSource sound = player.GetComponent<AudioSource>();
+        Assert.True(sound.isPlaying && sound.clip == PlayerController.playercontroller.CollectSFX);
+
+        GameObject rim = GameObject.Find("Rim");
+        Marble("DefaultMarble", rim.transform.position);
+        Engine.Frame(Dt);
+        Assert.Same(rim.GetComponent<RimScript>().RimShotSFX, rim.GetComponent<AudioSource>().clip);
+
+        GameObject hull = GameObject.Find("HullCollision");
+        marble = Marble("DefaultMarble", hull.transform.position);
+        Rigidbody2D body = marble.GetComponent<Rigidbody2D>();
+        float before = body.velocity.y;
+        while (marble.transform.position.y > hull.transform.position.y - 0.25f)
+        {
+            before = body.velocity.y;
+            Engine.Frame(Dt);
+        }
+        Assert.Equal((before - 9.81f * Dt) * 1.25f, body.velocity.y, 0.001f);
+    }
+
+    [Fact]
+    public void PlayerFollowsMouseAndTilts()
+    {
+        Load(960);
+        Run(0.2f);
+        for (int i = 0; i < 5; i++)
+        {
+            Input.mousePosition = new Vector3(Input.mousePosition.x + 48, 540);
+            Engine.Frame(Dt);
+        }
+        Transform player = PlayerController.playercontroller.transform;
+        Assert.Equal(1200 / 96f - 10, player.position.x, 0.001f);
+        Assert.True(player.rotation.z > 0.15f);
+        Assert.True(player.position.y < -3.72f);
+        Engine.Frame(Dt);
+        Assert.Equal("Right", GameObject.Find("Hull").GetComponent<SpriteRenderer>().sprite.name);
+
+        int points = Main.main.Points;
+        Run(1);
+        Assert.Equal(points + 1, Main.main.Points);
+    }
+
+    [Fact]
+    public void HomingPinHuntsPlayer()
+    {
+        Load();
+        GameObject pin = Pin("HomingRedPin");
+        Vector3 start = pin.transform.position;
+        Marble("DefaultMarble", start);
+        Run(0.5f);
+        Assert.True(pin.transform.position.y < start.y - 0.5f);
+
+        while (InScene(pin))
+        {
+            Engine.Frame(Dt);
+        }
+        Assert.Equal(2, PlayerController.playercontroller.PlayerHealth);
+    }
+
+    [Fact]
+    public void MarbleStartsPowerUp()
+    {
+        Load();
+        PlayerController.playercontroller.TimeAlive = 60;
+        Engine.Frame(Dt);
+        GameObject collectable = GameObject.Find("Collectable(Clone)");
+        Assert.Equal(new Vector3(-11, -1), collectable.transform.position);
+        Run(0.5f);
+        Assert.Equal(-10, collectable.transform.position.x, 0.1f);
+
+        Marble("DefaultMarble", collectable.transform.position);
+        Engine.Frame(Dt);
+        CollectableSpawnerScript power = CollectableSpawnerScript.collectablespawnerscript;
+        Assert.True(power.isGroundValueActive || power.isZeroGravityActive || power.isPacManActive);
+        Assert.False(InScene(collectable));
+        Run(10);
+        Assert.False(power.isGroundValueActive || power.isZeroGravityActive || power.isPacManActive);
+    }
+
+    [Fact]
     public void MusicFollowsPoints()
     {
         Load();
@@ -56,5 +227,18 @@ public class JobTests
         PlayerController.playercontroller.PlayerHealth = 0;
         Engine.Frame(Dt);
         Assert.False(easy.isPlaying || medium.isPlaying || hard.isPlaying);
+    }
+
+    [Fact]
+    public void BackgroundLightFollowsCatches()
+    {
+        Load();
+        Light light = GameObject.Find("BackgroundLight").GetComponent<Light>();
+        Marble("GreenMarble", GameObject.Find("Player").transform.position);
+        Run(0.1f);
+        Assert.Equal(Color.green, light.color);
+        float intensity = light.intensity;
+        Run(1);
+        Assert.Equal(intensity + 0.01f, light.intensity, 0.001f);
     }
 }
