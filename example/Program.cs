@@ -17,6 +17,7 @@ float last = 0, nextLine = 1;
 bool over = false;
 while (!over)
 {
+    // Frames of a few milliseconds, as an uncapped Unity player runs them: the cannon speeds up by the frame.
     Thread.Sleep(3);
     float now = (float)clock.Elapsed.TotalSeconds;
     int second = (int)now;

@@ -20,7 +20,6 @@ public static class Scene
         Pin pinScript = pin.AddComponent<Pin>();
         Set(pinScript, "HomingSpeed", 2f);
         Set(pinScript, "HomingAcceleration", 1f);
-        pinScript.HomingPin = new Sprite();
         pinScript.HomingPinActiveStillFrame = new Sprite();
         Child(pin, new GameObject("PinLight", typeof(Light), typeof(PinLightController)), 0, 0);
 

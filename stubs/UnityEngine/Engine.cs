@@ -155,7 +155,6 @@ namespace UnityEngine
             objects.Clear();
             removals.Clear();
             contacts.Clear();
-            Time.timeScale = 1;
         }
 
         // Takes an object and its children out of the scene: a prefab, kept among the assets as Unity keeps it.
