@@ -86,15 +86,15 @@ public class RuleTests
     {
         Load();
         PlayerController.playercontroller.TimeAlive = 10;
-        Main.main.Points = 400;
+        Main.main.Points = 4000;
         Main.main.RedIntroduced = true;
         GameObject original = Pins().First(p => p.tag == "DefaultPin");
-        GameObject[] pins = Enumerable.Range(0, 300).Select(i => Object.Instantiate(original, new Vector3(0, 5), Quaternion.identity)).ToArray();
+        GameObject[] pins = Enumerable.Range(0, 600).Select(i => Object.Instantiate(original, new Vector3(0, 5), Quaternion.identity)).ToArray();
         Engine.Frame(Dt);
         GameObject[] red = pins.Where(p => p.tag == "RedPin").ToArray();
         GameObject[] homing = pins.Where(p => p.tag == "HomingRedPin").ToArray();
-        // Weights: default 5, red 3, homing 2 (of 10), at 400 points.
-        Assert.True(pins.Length - red.Length - homing.Length > red.Length && red.Length > homing.Length && homing.Length > 0);
+        // Weights: default at least 100, red 21, homing 11, at 4000 points: about 459, 86 and 45 of 600.
+        Assert.True(pins.Length - red.Length - homing.Length > 400 && red.Length > homing.Length && homing.Length > 0);
         Assert.All(red, p => Assert.True(p.GetComponent<Animator>().GetBool("isRedPin")));
         Assert.All(homing, p => Assert.True(p.GetComponent<Animator>().GetBool("isHomingRedPin") && p.transform.position.y == 5.1f));
         foreach (GameObject pin in pins)

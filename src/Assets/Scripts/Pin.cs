@@ -162,8 +162,6 @@ public class Pin : MonoBehaviour
             DefaultPinWeight = 100;
         }
 
-        DefaultPinWeight = RedPinWeight + HomingPinWeight;
-
         // Get weight
         MaxWeight = DefaultPinWeight + RedPinWeight + HomingPinWeight;
         // Randomize
