@@ -30,7 +30,7 @@ public class PlayerController : MonoBehaviour
     public Vector3 PlayerPositionAtStartOfDirection;
     private float MovementSinceLastFrame;
 
-    private Vector3 PreviousPlayerPositonLocal;
+    private Vector3 PreviousPlayerPositionLocal;
 
     private float DontTurnTimer;
 
@@ -117,7 +117,7 @@ public class PlayerController : MonoBehaviour
 
             }
 
-            MovementSinceLastFrame = transform.position.x - PreviousPlayerPositonLocal.x;
+            MovementSinceLastFrame = transform.position.x - PreviousPlayerPositionLocal.x;
             if (playercontroller.PlayerDirection == "Left")
             {
                 if (transform.rotation.z > -0.2)
@@ -160,7 +160,7 @@ public class PlayerController : MonoBehaviour
 
             // Sets the previous player position IN THE LOCAL VARIABLE for the rotation. 
             PlayerRotation = transform.rotation;
-            PreviousPlayerPositonLocal = transform.position;
+            PreviousPlayerPositionLocal = transform.position;
             PreviousPlayerPosition = transform.position;
         }
 
