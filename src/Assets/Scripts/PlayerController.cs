@@ -179,7 +179,7 @@ public class PlayerController : MonoBehaviour
     // Player Marble Damage System
     void OnCollisionEnter2D(Collision2D collision)
     {
-        if (collision.gameObject.tag == "DefaultMarble" || collision.gameObject.tag == "GreenMarble" || collision.gameObject.tag == "BlueMarble" || collision.gameObject.tag == "RedMarble" && collision.gameObject.tag == "RedMarble" && collision.gameObject.tag == "RedMarble" && CollectableSpawnerScript.collectablespawnerscript.isPacManActive == true)
+        if (collision.gameObject.tag == "DefaultMarble" || collision.gameObject.tag == "GreenMarble" || collision.gameObject.tag == "BlueMarble" || collision.gameObject.tag == "RedMarble" && CollectableSpawnerScript.collectablespawnerscript.isPacManActive == true)
         {
             RandomFactor = Random.Range(-0.25f, 0.25f);
             gameObject.GetComponent<AudioSource>().clip = CollectSFX;
