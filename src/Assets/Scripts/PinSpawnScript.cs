@@ -37,7 +37,7 @@ public class PinSpawnScript : MonoBehaviour
             }
             else
             {
-                Instantiate(PinPrefab, new Vector2(i - 32 - 22 - 0f, 0), Quaternion.identity);
+                Instantiate(PinPrefab, new Vector2(i - 43 - 11f, 0), Quaternion.identity);
             }
         }
     }
